@@ -432,7 +432,7 @@ public class MatchMonitor : VelnenixBehaviour {
 		cooldownText.guiText.material.color = color;
 	}
 	
-	void updateCooldownTextComplete()
+	void UpdateCooldownTextComplete()
 	{
 		cooldownText.guiText.fontSize = 44;
 	}
