@@ -1,5 +1,6 @@
 using UnityEngine;
 using PreviewLabs;
+using PlayerPrefs = PreviewLabs.PlayerPrefs;
 using System;
 
 public class MainMenu : VelnenixBehaviour {

@@ -277,10 +277,10 @@ public class MatchMonitor : VelnenixBehaviour {
 						player.dealDamage += item.Stats;
 						break;
 					case ItemTypes.Health:
-						player.Health = item.Stats;
+						player.Health += item.Stats;
 						break;
 					case ItemTypes.Stamina:
-						player.Stamina = item.Stats;
+						player.Stamina += item.Stats;
 						break;
 				}
 				playerItems.Add(item);
@@ -526,7 +526,7 @@ public class MatchMonitor : VelnenixBehaviour {
 	{
 		// This only runs while endGame is still false, i.e. on the first frame the match ends;
 		// Update goes on calling EndGame every frame after the match ends.
-		if(!endGame && !imRich && win)
+		if(!endGame && !imRich)
 		{
 			DAODb src = new DAODb();
 			src.addMoney(subtractSum);

@@ -25,7 +25,7 @@ public class RotatableGuiItem : VelnenixBehaviour {
 	
 	void UpdateSettings()
 	{
-        pos = new Vector2(Screen.width / 2 - size.x / 2, Screen.height - 50);
+        pos = new Vector2(Screen.width / 2, Screen.height - 50);
 		rect = new Rect( pos.x - size.x * .5f, pos.y - size.y * .5f, size.x, size.y);
 		pivot = new Vector2( rect.xMin + rect.width * .5f, rect.yMin + rect.height * .5f);
 	}

@@ -474,7 +474,7 @@ public class VelnenixBehaviour : MonoBehaviour {
 	
 	/// <summary>
 	/// Writes to key plus ".bin" under persistentDataPath; FileMode.Create replaces any old file. T
-	/// must be Serializable. An IOException is dropped, so the caller is not told the save failed.
+	/// must be Serializable. An IOException is thrown again, so the caller learns the save failed.
 	/// </summary>
 	public void SaveStruct<T>(string key, List<T> list)
 	{
@@ -486,8 +486,9 @@ public class VelnenixBehaviour : MonoBehaviour {
 	     		bin.Serialize(stream, list);
 			}
 		}
-		catch(IOException)
+		catch(IOException ex)
 		{
+			throw ex;
 		}
 	}
 	

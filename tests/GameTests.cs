@@ -164,6 +164,9 @@ public class GameTests {
 		Assert.Contains("10$ in your wallet", screens);
 		Assert.Equal(1.5f + 1, Player().dealDamage);
 		Assert.Contains("-- wait 0\nPause\n03\n", screens);
+		// What was bought is paid for even when the match is lost.
+		Assert.Contains("Sorry, you were beaten", Do("wait 70"));
+		Assert.Equal(10, new DAOLite().getMoney());
 
 		screens = Run("BarScene", "click Continue\n");
 		Assert.DoesNotContain(gloves, screens);
