@@ -41,10 +41,10 @@ public class RotatableGuiItem : VelnenixBehaviour {
 				UpdateSettings();
 			}
 			
-			Matrix4x4 wtf = GUI.matrix;
+			Matrix4x4 savedMatrix = GUI.matrix;
 			GUIUtility.RotateAroundPivot( rotationAngle, pivot);
 			GUI.DrawTexture( rect, texture);
-			GUI.matrix = wtf;
+			GUI.matrix = savedMatrix;
 		}
 	}
 
