@@ -123,8 +123,8 @@ public class MatchMonitor : VelnenixBehaviour {
 		
 		if(PlayerPrefs.GetInt("mute") == 1)
 		{
-			AudioSource[] category = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-			foreach (AudioSource aud in category) 
+			AudioSource[] audioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+			foreach (AudioSource aud in audioSources) 
 				aud.Pause();
 		}
 	}
@@ -184,20 +184,20 @@ public class MatchMonitor : VelnenixBehaviour {
 		
 		if(PlayerPrefs.GetInt("mute") == 1)
 		{
-			AudioSource[] category = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-			foreach (AudioSource aud in category) 
+			AudioSource[] audioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+			foreach (AudioSource aud in audioSources) 
 				aud.Pause();
 		}
 	}
 	
 	void initPlayerStats()
 	{
-		DAODb src = new DAODb();
+		DAODb database = new DAODb();
 		
 		if(imRich)
 			availableMoney = 99999999;
 		else
-			availableMoney = src.getMoney();
+			availableMoney = database.getMoney();
 
 		playerStats = GetPlayerStats();
 		playerItems = GetPlayerItems();
@@ -439,13 +439,13 @@ public class MatchMonitor : VelnenixBehaviour {
 	
 	void createGUITexts()
 	{
-		Font montserratRegular = Resources.Load("Fonts/RobotoCondensed-Italic", typeof(Font)) as Font;
+		Font robotoCondensedItalic = Resources.Load("Fonts/RobotoCondensed-Italic", typeof(Font)) as Font;
         Material yellowFontMaterial = Resources.Load("Fonts/Yellow Italic", typeof(Material)) as Material;
 		cooldownText = new GameObject("CoolDownLabel", new Type[] { typeof(GUIText) });
 		
 		cooldownText.guiText.text = KnockoutCooldownCounter.ToString();
 		cooldownText.guiText.fontSize = 44;
-		cooldownText.guiText.font = montserratRegular;
+		cooldownText.guiText.font = robotoCondensedItalic;
         cooldownText.guiText.material = yellowFontMaterial;
 		cooldownText.guiText.enabled = false;
 	}
@@ -528,8 +528,8 @@ public class MatchMonitor : VelnenixBehaviour {
 		// Update goes on calling EndGame every frame after the match ends.
 		if(!endGame && !imRich)
 		{
-			DAODb src = new DAODb();
-			src.addMoney(subtractSum);
+			DAODb database = new DAODb();
+			database.addMoney(subtractSum);
 			Debug("Add money: "+ subtractSum);
 		}
 
@@ -557,18 +557,18 @@ public class MatchMonitor : VelnenixBehaviour {
 		{
 			try
 			{  
-				DAODb src = new DAODb();
+				DAODb database = new DAODb();
 				
 				if(enemyLevelStats.Length >= GetPlayerLevel())
 				{
-					src.addMoney(enemyLevelStats[GetPlayerLevel() - 1].DropMoney);
+					database.addMoney(enemyLevelStats[GetPlayerLevel() - 1].DropMoney);
 				}
 				else
 				{
-					src.addMoney(10);
+					database.addMoney(10);
 				}
 
-				src.SetKey("basementLevelUp", "true");
+				database.SetKey("basementLevelUp", "true");
 			}
 			catch(Exception ex)
 			{
@@ -648,8 +648,8 @@ public class MatchMonitor : VelnenixBehaviour {
 			// training room, win or lose.
 			if(GetPlayerLevel() == 1)
 			{
-				DAODb src = new DAODb();
-				src.SetKey("basementLevelUp", "true");
+				DAODb database = new DAODb();
+				database.SetKey("basementLevelUp", "true");
 				SetPlayerLevel(2);
 				Application.LoadLevel("TrainingRoom");
 			}
