@@ -54,8 +54,6 @@ public class DAOLite {
 		float stamina = PlayerPrefs.GetFloat("Stamina", 70.0f);
 		float dealDamage = PlayerPrefs.GetFloat("DealDamage", 1.5f);
 		
-		int level = PlayerPrefs.GetInt("level", 1);
-		
 		PlayerPrefs.SetFloat("Health", health + stats.Health);
 		PlayerPrefs.SetFloat("Stamina", stamina + stats.Stamina);
 		PlayerPrefs.SetFloat("DealDamage", dealDamage + stats.DealDamage);

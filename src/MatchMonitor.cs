@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using PreviewLabs;
-using System.Runtime.InteropServices;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 /// <summary>
@@ -310,7 +309,7 @@ public class MatchMonitor : VelnenixBehaviour {
 		if(enemy.curHealth <= 0)
 		{
 			// Player health as a percentage of its maximum, e.g. 45 of 150 gives 30.
-			float playerHealth = (float)player.curHealth / player.Health * 100;
+			float playerHealth = player.curHealth / player.Health * 100;
 
 			// While the player is above 30% and the enemy has not yet been knocked down, an empty
 			// health bar counts as a knock-down with a recovery countdown; otherwise it ends the

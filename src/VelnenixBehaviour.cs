@@ -467,9 +467,7 @@ public class VelnenixBehaviour : MonoBehaviour {
 	/// </summary>
 	public List<Items> GetPlayerItems ()
 	{
-		List<Items> items = LoadStruct<Items>("items");
-
-		return items;
+		return LoadStruct<Items>("items");
 	}
 	
 	/// <summary>
@@ -512,15 +510,7 @@ public class VelnenixBehaviour : MonoBehaviour {
 				BinaryFormatter bin = new BinaryFormatter();
 				bin.Binder = new StructListBinder<T>();
 
-		      	List<T> lst = new List<T>();
-				List<T> list = (List<T>)bin.Deserialize(stream);
-				
-				foreach (T item in list)
-				{
-					lst.Add(item);
-				}
-				
-				return lst;
+				return (List<T>)bin.Deserialize(stream);
 			}
 		}
 		catch(IOException ex)
